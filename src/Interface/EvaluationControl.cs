@@ -382,14 +382,14 @@ namespace  BelneLia.EquationLibrary
       if (startPos > 0)
       {
         int end = startPos-1;
-        preFactor = GetFactor(eqnString,"pre",startOffset,end,preOper);
+        preFactor = GetFactor(eqnString,"pre",startOffset,end,ref preOper);
       }
 
       int lastPos = eqnString.LastIndexOf("]");
       if (lastPos >= 0)
       {
         int end = eqnString.Length-1;
-        postFactor = GetFactor(eqnString,"post",lastPos+1,end,postOper);
+        postFactor = GetFactor(eqnString,"post",lastPos+1,end,ref postOper);
       }
       while (startOffset < eqnString.Length  && startPos > -1 && endPos > -1)
       {
@@ -567,7 +567,7 @@ namespace  BelneLia.EquationLibrary
     /// Obtain the factor corresponding to the pre-factor and post-factor and the operation associated with the factor in the start or end position  respectively.
     /// These pre and post factors are needed because each equation is broken up into sub-equations that do not have any pre and post factors.
     /// </summary>
-    private double GetFactor(string eqnString, string PreOrPost, int start, int end, string sOper)
+    private double GetFactor(string eqnString, string PreOrPost, int start, int end, ref string sOper)
     {
       double invalidDpwr = -2146826273;
       string orderOfOperations = "+-*/";
