@@ -304,7 +304,7 @@ namespace  BelneLia.EquationLibrary
             {
               tempRetVal = this.Evaluate(lastBraceVal);
             }
-            braceVal = "(" + tempRetVal +")";
+            braceVal = "(" + Convert.ToString(tempRetVal, CultureInfo.InvariantCulture) +")";
             tempEqnString = tempEqnString.Replace(lastBraceVal,braceVal);
           }
         }
@@ -391,6 +391,14 @@ namespace  BelneLia.EquationLibrary
         int end = eqnString.Length-1;
         postFactor = GetFactor(eqnString,"post",lastPos+1,end,ref postOper);
       }
+      // A factor that is not applied to a bracketed group starts the first term.
+      double term = 0.0;
+      if (startPos > 0 && eqnString[startPos-1] != '(' && preOper.Length > 0)
+      {
+        term = preFactor;
+        lastOp = preOper;
+        preOper = "";
+      }
       while (startOffset < eqnString.Length  && startPos > -1 && endPos > -1)
       {
         startPos = eqnString.IndexOf("[", startOffset);
@@ -419,23 +427,26 @@ namespace  BelneLia.EquationLibrary
         tempRetVal = this.Evaluate(eqnStringCopy);
         if (lastOp.Equals("+"))
         {
-          retVal = retVal + tempRetVal;
+          retVal = retVal + term;
+          term = tempRetVal;
         }
         else if (lastOp.Equals("-"))
         {
-          retVal = retVal - tempRetVal;
+          retVal = retVal + term;
+          term = -tempRetVal;
         }
         else if (lastOp.Equals("*"))
         {
-          retVal = retVal * tempRetVal;
+          term = term * tempRetVal;
         }
         else if (lastOp.Equals("/"))
         {
-          retVal = retVal / tempRetVal;
+          term = term / tempRetVal;
         }
         else
         {
-          retVal = retVal + tempRetVal;
+          retVal = retVal + term;
+          term = tempRetVal;
         }
         int opPos = eqnString.IndexOfAny(opOrder, endPos + 1);
         if (opPos >= 0)
@@ -445,6 +456,21 @@ namespace  BelneLia.EquationLibrary
 
         startOffset = endPos + 1;
       }
+      // A factor that is not applied to a bracketed group ends the last term.
+      if (lastPos+1 < eqnString.Length && eqnString[lastPos+1] != ')')
+      {
+        if (postOper.Equals("*"))
+        {
+          term = term * postFactor;
+          postOper = "";
+        }
+        else if (postOper.Equals("/"))
+        {
+          term = term / postFactor;
+          postOper = "";
+        }
+      }
+      retVal = retVal + term;
       if (preOper.Equals("+"))
       {
         retVal = preFactor + retVal;

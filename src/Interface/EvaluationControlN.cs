@@ -148,7 +148,6 @@ namespace BelneLia.EquationLibrary
       int startOffset = 0;
       if (eqnString != string.Empty) 
       {
-        this.m_Status = 99;
         while (startOffset < eqnString.Length && lbracePos > -1 && rbracePos > -1)
         {
           lbracePos = eqnString.IndexOf("[", startOffset);
@@ -200,6 +199,7 @@ namespace BelneLia.EquationLibrary
       int iterationCount = 0;
       int maxIterations = 100;
 
+      this.m_Status = 99;
       while (!variablesSubstituted)
       {
         tempExpression = this.Substitute(tempExpression);

@@ -25,6 +25,12 @@ namespace BelneLia.EquationLibrary.Tests
       evaluator.SetInputStatus("b", 3);
       evaluator.Evaluate("[a]+[b]");
       Assert.Equal(3, evaluator.OutputStatus);
+
+      evaluator = Evaluator("a=[b]+1", "b=2");
+      evaluator.SetInputStatus("a", 3);
+      evaluator.SetInputStatus("b", 5);
+      Assert.Equal(3.0, evaluator.Evaluate("[a]"));
+      Assert.Equal(3, evaluator.OutputStatus);
       Assert.Equal(-99999, evaluator.GetOutputStatus("never"));
     }
 

@@ -54,6 +54,10 @@ namespace BelneLia.EquationLibrary.Tests
       Assert.Equal(6.0, evaluator.EvaluateEquationComponents("2*([a]+[b])", 0));
       Assert.Equal(11.0, evaluator.EvaluateEquationComponents("10+[a]", 0));
       Assert.Equal(0.25, evaluator.EvaluateEquationComponents("[a]/(4)", 0));
+      Assert.Equal(0.75, evaluator.EvaluateEquationComponents("([a]+[b])/(4)", 0));
+      Assert.Equal(5.0, evaluator.EvaluateEquationComponents("[a]+[b]*[b]", 0));
+      Assert.Equal(8.0, evaluator.EvaluateEquationComponents("10-[a]*[b]", 0));
+      Assert.Equal(1.5, evaluator.EvaluateEquationComponents("[a]+[b]/(4)", 0));
     }
 
     [Fact]
