@@ -595,7 +595,7 @@ namespace  BelneLia.EquationLibrary
     /// </summary>
     private double GetFactor(string eqnString, string PreOrPost, int start, int end, ref string sOper)
     {
-      double invalidDpwr = -2146826273;
+      double invalidValue = -2146826273;
       string orderOfOperations = "+-*/";
       char [] opOrder = orderOfOperations.ToCharArray();
 
@@ -663,7 +663,7 @@ namespace  BelneLia.EquationLibrary
       double tempRetVal = 1.0;
       tempRetVal = this.Evaluate(eqnStringCopy);
 
-      if (tempRetVal != invalidDpwr) 
+      if (tempRetVal != invalidValue) 
       {
         retVal = tempRetVal;
       }

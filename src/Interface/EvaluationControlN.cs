@@ -192,7 +192,7 @@ namespace BelneLia.EquationLibrary
     {
       double retVal;
 
-      Common.Library.Arithmetic appXEq = new Common.Library.Arithmetic();
+      Common.Library.Arithmetic arithmeticParser = new Common.Library.Arithmetic();
    
       string tempExpression = expression;
       bool variablesSubstituted = false;
@@ -225,9 +225,9 @@ namespace BelneLia.EquationLibrary
       {
         tempExpression = removeInvalidChars(tempExpression);
         
-        m_variables.Connect(appXEq);
-        appXEq.Equation = tempExpression;
-        object val = appXEq.Value;
+        m_variables.Connect(arithmeticParser);
+        arithmeticParser.Equation = tempExpression;
+        object val = arithmeticParser.Value;
         retVal = Convert.ToDouble(val);
       }
       catch (Exception err) 
