@@ -172,7 +172,7 @@ namespace  BelneLia.EquationLibrary
 
       priorCulture = oThread.CurrentCulture;
 
-      object retVal = new object();
+      object retVal;
       
       string tempEqnString = eqnString;
       bool variablesSubstituted = false;
@@ -205,8 +205,7 @@ namespace  BelneLia.EquationLibrary
         int strLen = tempEqnString.Length;
         if (strLen > 255)
         {
-          double retValue = this.EvaluateEquationComponents(eqnString);
-          return retValue;
+          return this.EvaluateEquationComponents(eqnString);
         }
         else
         {
@@ -359,7 +358,6 @@ namespace  BelneLia.EquationLibrary
       string orderOfOperations = "+-*/";
       char [] opOrder = orderOfOperations.ToCharArray();
       string eqnStringCopy = eqnString;
-      string origEqnString = eqnString;
       int startOffset = 0;
       int startPos = 0;
       int endPos = 0;
@@ -660,8 +658,7 @@ namespace  BelneLia.EquationLibrary
       int strLen = subeqend - subeqstart + 1;
       string eqnStringCopy = eqnString.Substring(subeqstart, strLen);
 
-      double tempRetVal = 1.0;
-      tempRetVal = this.Evaluate(eqnStringCopy);
+      double tempRetVal = this.Evaluate(eqnStringCopy);
 
       if (tempRetVal != invalidValue) 
       {
